@@ -120,8 +120,7 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 			if (ef)
 			{
 				ef.InitRoot(ctrl);
-				// The load type passed here is always ExItem, whatever loadType the caller gave.
-				ef.SyncLoadEnd(resource, LoadType.ExItem);
+				ef.SyncLoadEnd(resource, loadType);
 			}
 			else
 			{

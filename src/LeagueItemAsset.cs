@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 
 using GameBattle;
-using GameBattle.GameUtility;
 
 [Serializable]
 public class LeagueItemInfo : CloneObject<LeagueItemInfo>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 
 using GameBattle;
-using GameBattle.GameUtility;
 
 [Serializable]
 public class LeagueParamData

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using GameBattle;
-using GameBattle.GameUtility;
 
 [Serializable]
 public class LeagueRankingData

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GameBattle;
-using GameBattle.GameUtility;
 
 /// <summary>
 /// ランキング一覧表示で使われる想定のクラス

@@ -121,6 +121,9 @@ public partial class OnDemandPageManager
         /* フェーズの更新 */
         private void UpdatePhase()
         {
+            // A network error in the download opens the error, and its retry comes back to the download.
+            if (phase == Phase.Download && cache.isNetworkError) { returnPhase = Phase.Download; ChangePhase(Phase.NetworkError); }
+
             switch (phase)
             {
                 case Phase.Idle: break;

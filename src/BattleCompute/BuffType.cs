@@ -1,0 +1,40 @@
+namespace BattleCompute{
+/// <summary>
+/// バフの種類。値は BuffStatus の並び順の添字
+/// </summary>
+public enum BuffType{
+	AtkUp,
+	Protect,
+	Barrier,
+	AtkDown,
+	Slip,
+	HealBind,
+	Bind,
+	SkillBind,
+	ChangeBind,
+	ChakraBind,
+	ScapeGoat,
+	ResAtkDown,
+	ResSlip,
+	ResHealBind,
+	ResBind,
+	ResSkillBind,
+	ResChangeBind,
+	ResChakraBind,
+	CircleChange,
+	SpeedUp,
+	SpeedDown,
+	TurnHeal,
+	InvalidateAtk,
+	InvalidateSklScrt,
+	Relief,
+	AdvantageUp,
+	DisadvantageUp,
+	AttrKiller1,
+	AttrKiller2,
+	AttrKiller3,
+	AttrKiller4,
+	AttrKiller5,
+	ChangeAttribute,
+}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace GameBattle
+{
+	/// <summary>
+	/// バトルの画面 (結果に出すドロップ数を持つ)
+	/// </summary>
+	public class BattlePageManager : MonoBehaviour
+	{
+		/// <summary>レア度ごとのドロップ数 (添字はレア度 - 1)</summary>
+		public int[] battleDropCounts;
+	}
+}

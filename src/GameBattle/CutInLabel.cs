@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameBattle
+{
+	/// <summary>
+	/// カットインの文字
+	/// </summary>
+	public class CutInLabel : MonoBehaviour
+	{
+	}
+}

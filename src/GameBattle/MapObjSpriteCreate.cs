@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameBattle
+{
+	/// <summary>
+	/// マップ上のオブジェクトのスプライトの生成
+	/// </summary>
+	public class MapObjSpriteCreate : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 表示言語
+/// </summary>
+public enum Language
+{
+	Japanese,
+	English,
+}

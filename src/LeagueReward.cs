@@ -1,0 +1,16 @@
+using System;
+
+/// <summary>
+/// リーグランキングの報酬アイテム
+/// </summary>
+[Serializable]
+public class LeagueReward
+{
+	public uint itemId;
+	public int count;
+
+	public LeagueReward Clone()
+	{
+		return ( LeagueReward )this.MemberwiseClone();
+	}
+}

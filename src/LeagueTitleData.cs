@@ -1,0 +1,16 @@
+using System;
+
+/// <summary>
+/// リーグの称号 (LeagueLeagueData.titleId で参照される)
+/// </summary>
+[Serializable]
+public class LeagueTitleData
+{
+	public uint titleId;
+	public string titleLangId = string.Empty;
+
+	public LeagueTitleData Clone()
+	{
+		return ( LeagueTitleData )this.MemberwiseClone();
+	}
+}

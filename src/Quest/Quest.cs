@@ -1,0 +1,6 @@
+/// <summary>
+/// クエストの名前空間 (GameManager が読み込む。そこから使うものはない)
+/// </summary>
+namespace Quest
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// シーン一覧
+/// </summary>
+public enum SceneList
+{
+	SceneBattle,
+	SceneOnDemand,
+	SceneDebugAPI,
+}

@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// キャラクター
+/// </summary>
+[Serializable]
+public class Unit
+{
+	public uint id;
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// ユーザー情報
+/// </summary>
+[Serializable]
+public class UserInfo
+{
+	public int region_code;
+	public int missionId;
+}
