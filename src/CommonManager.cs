@@ -21,6 +21,8 @@ public class CommonManager : MonoBehaviour
 
 	/** 通信中表示 */
 	public bool isConnect { get; private set; }
+	/** 通信中表示に出す文 (読込の段階など) */
+	public string connectText;
 	private Action connectCallback;
 	/** ワイプで画面が隠れている */
 	public bool isWipeIn { get; private set; }

@@ -147,7 +147,7 @@ public partial class GameManager : MonoBehaviour {
 	/// </summary>
 	void ProgressCallback ()
 	{
-		cm.SetConnectText(progress.ToString());
+		cm.connectText = progress.ToString();
 	}
 
 	/// <summary>

@@ -7,6 +7,7 @@ namespace GameBattle
 {
 	public class CharacterUnit : MonoBehaviour, SpriteUserSettingManager.ICallObject
 	{
+		public BattleCompute.BuffStatus buff = new BattleCompute.BuffStatus();
 		/// <summary>出現したフロア、マップ上の位置、ドロップするカードのレア度</summary>
 		public int wIndex;
 		public Vector2 mapPosition;
@@ -16,6 +17,7 @@ namespace GameBattle
 		public bool isBossParts;
 		/// <summary>足元から頭までの高さ</summary>
 		public float headHeight;
+		SpriteEffectController aheadConnectEffect;
 
 		Transform _cacheTrans;
 		public Transform cacheTrans { get { if (!_cacheTrans) _cacheTrans = transform; return _cacheTrans; } }
@@ -28,6 +30,18 @@ namespace GameBattle
 		{
 			if (GameUtility.mirrorWorld) pos.x = -pos.x;
 			return pos;
+		}
+
+		/// <summary>回復エフェクトをユニットの位置に合わせる</summary>
+		public void AttachHealEffectFakeTrans(SpriteEffectController ef)
+		{
+			ef.cachedTransform.SetTransFakeIdentity(cacheTrans);
+		}
+
+		/// <summary>共鳴の先頭エフェクトを持つ</summary>
+		public void SetAHeadConnectEffect(SpriteEffectController ef)
+		{
+			aheadConnectEffect = ef;
 		}
 	}
 }

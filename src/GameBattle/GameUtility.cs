@@ -20,6 +20,12 @@ namespace GameBattle
 			return layer == OrderLayer.Ground ? -100 : 100;
 		}
 
+		/// <summary>パネルを描画順のレイヤーに置く</summary>
+		public static void SetOrderUIPanel( OrderLayer layer, UIPanel panel )
+		{
+			panel.sortingOrder = GetOrderLayerValue( layer );
+		}
+
 		/// <summary>
 		/// バフ名など、言語データIDがメンバー名のラベル
 		/// </summary>

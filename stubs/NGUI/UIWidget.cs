@@ -55,6 +55,7 @@ public class UITexture : UIWidget
 public class UIPanel : UIRect
 {
 	public int startingRenderQueue = 3000;
+	public int sortingOrder;
 	public override float alpha { get; set; } = 1f;
 }
 
