@@ -126,8 +126,9 @@ public partial class GameManager : MonoBehaviour {
 	EntangledInt currentMaxHP;
 	ExternalData.InterruptedData interruptedData;
 	string _collaboPrefix;
-	Utility.RandomMT rMT;
-	Utility.RandomMT pushRMT;
+	/// <summary>バトルの乱数 (協力・対戦では部屋の種子から、どの端末でも同じ)</summary>
+	public Utility.RandomMT rMT { get; private set; }
+	public Utility.RandomMT pushRMT { get; private set; }
 	SpriteEffectController floorEffect;
 	SpriteEffectController finishEffect;
 
