@@ -10,6 +10,7 @@ public static class Program
 	{
 		switch (args.Length > 0 ? args[0] : "")
 		{
+			case "battle": BattleJob.Run(args); break;
 			case "systemtext": SystemTextJob.Run(args); break;
 			case "debug": DebugJob.Run(args); break;
 			case "ondemand": OnDemandJob.Run(args); break;

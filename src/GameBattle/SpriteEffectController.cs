@@ -84,6 +84,26 @@ namespace GameBattle
 			index = 0 < count ? (index + 1) % count : 0;
 		}
 
+		/// <summary>読込んだリソース (破棄時に解放する)</summary>
+		SSController resource;
+		/// <summary>破棄時にルートを帰すプール</summary>
+		EffectSpriteCreate.LoadType loadType;
+
+		/// <summary>読込み終了: 解放するリソースと、ルートを帰すプールを覚える</summary>
+		public void SyncLoadEnd(SSController resource, EffectSpriteCreate.LoadType type)
+		{
+			this.resource = resource;
+			loadType = type;
+		}
+
+		/// <summary>破棄: キャッシュするならルートをプールへ帰し、リソースを解放する</summary>
+		protected override void OnDestroy()
+		{
+			if (root && !noCache && SingleObject<EffectSpriteCreate>.isInstance) SingleObject<EffectSpriteCreate>.instance.PoolCache(root, loadType);
+			if (resource) resource.Free();
+			base.OnDestroy();
+		}
+
 		/// <summary>ルートのコントローラーを渡す</summary>
 		public void SendConstroller(Action<SSController> action)
 		{
