@@ -237,23 +237,20 @@ public partial class GameManager : MonoBehaviour {
 
 #region UI ==================================================================================
 
-	UITexture CreateUITexture (Transform parent, bool active)
+	/// <summary>
+	/// parent の下に表示レイヤーのウィジェットを作る。
+	/// </summary>
+	T CreateWidget<T> (Transform parent, bool active) where T : UIWidget
 	{
-		UITexture tex = new GameObject("UITexture", typeof(UITexture)).GetComponent<UITexture>();
-		tex.cachedTransform.SetTransIdentity(parent);
-		tex.cachedGameObject.layer = viewLayer;
-		tex.cachedGameObject.SetActive(active);
-		return tex;
+		T widget = new GameObject(typeof(T).Name, typeof(T)).GetComponent<T>();
+		widget.cachedTransform.SetTransIdentity(parent);
+		widget.cachedGameObject.layer = viewLayer;
+		widget.cachedGameObject.SetActive(active);
+		return widget;
 	}
 
-	UISprite CreateCommonUISprite (Transform parent)
-	{
-		UISprite sprite = new GameObject("UISprite", typeof(UISprite)).GetComponent<UISprite>();
-		sprite.cachedTransform.SetTransIdentity(parent);
-		sprite.cachedGameObject.layer = viewLayer;
-		sprite.cachedGameObject.SetActive(false);
-		return sprite;
-	}
+	UITexture CreateUITexture (Transform parent, bool active) { return CreateWidget<UITexture>(parent, active); }
+	UISprite CreateCommonUISprite (Transform parent) { return CreateWidget<UISprite>(parent, false); }
 
 	UISprite CreateUIArrow (Transform parent, string spriteName)
 	{
@@ -270,17 +267,8 @@ public partial class GameManager : MonoBehaviour {
 		return tex;
 	}
 
-	UILabel CreateLabel (Transform parent)
-	{
-		UILabel label = new GameObject("UILabel", typeof(UILabel)).GetComponent<UILabel>();
-		label.cachedTransform.SetTransIdentity(parent);
-		label.cachedGameObject.layer = viewLayer;
-		label.cachedGameObject.SetActive(false);
-		return label;
-	}
-
-	UILabel CreateFieldSkillLabel (Transform parent) { return CreateLabel(parent); }
-	UILabel CreateConnectLabel (Transform parent) { return CreateLabel(parent); }
+	UILabel CreateFieldSkillLabel (Transform parent) { return CreateWidget<UILabel>(parent, false); }
+	UILabel CreateConnectLabel (Transform parent) { return CreateWidget<UILabel>(parent, false); }
 
 	/// <summary>
 	/// アイテムの画像。

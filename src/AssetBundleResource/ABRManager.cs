@@ -62,15 +62,18 @@ namespace AssetBundleResource
 		/// <summary>言語ごとのUXスプライトを読む (マスタを作って渡す、解放は SSController.Free)</summary>
 		public IEnumerator LoadLanguageUXSpriteCoroutine(string name, string subFolder, Action<SSController> callback)
 		{
-			return LoadAssetBundleCoroutine(SingleObject<ResourceManager>.instance.GetLanguageUXSpriteAssetPath(subFolder), name, false, true, true,
-				asset => callback(CreateUXSprite(name, asset)));
+			return LoadUXSpriteCoroutine(SingleObject<ResourceManager>.instance.GetLanguageUXSpriteAssetPath(subFolder), name, callback);
 		}
 
 		/// <summary>共通のUXスプライトを読む (マスタを作って渡す、解放は SSController.Free)</summary>
 		public IEnumerator LoadCommonUXSpriteCoroutine(string name, string subFolder, Action<SSController> callback)
 		{
-			return LoadAssetBundleCoroutine(SingleObject<ResourceManager>.instance.GetCommonUXSpriteAssetPath(subFolder), name, false, true, true,
-				asset => callback(CreateUXSprite(name, asset)));
+			return LoadUXSpriteCoroutine(SingleObject<ResourceManager>.instance.GetCommonUXSpriteAssetPath(subFolder), name, callback);
+		}
+
+		IEnumerator LoadUXSpriteCoroutine(string path, string name, Action<SSController> callback)
+		{
+			return LoadAssetBundleCoroutine(path, name, false, true, true, asset => callback(CreateUXSprite(name, asset)));
 		}
 
 		/// <summary>共通のUXスプライトのフォルダにあるものを全て読む</summary>
