@@ -9,8 +9,8 @@ using UnityEngine;
 
 /// <summary>
 /// The battle: builds the battle scene (GameManager with its container, panels and prefabs), fills
-/// ExternalData and the asset-bundle server with a small mission, deck and blank effects, loads,
-/// then plays the wave start and the finish effects.
+/// ExternalData and the asset-bundle server with a small mission, deck and blank effects, loads
+/// (the battle then plays its wave start), plays the finish effect and makes a sumi line.
 /// </summary>
 public static class BattleJob
 {
@@ -52,8 +52,7 @@ public static class BattleJob
 			}
 		}
 
-		Console.WriteLine("wave start effect (first floor, bonus floor)");
-		gm.PlayWaveStartEffect();
+		Console.WriteLine("wave start effect played by the battle at its load end (first floor, bonus floor)");
 		for (int i = 0; i < 300 && !gm.isStartUpStatus; i++) {
 			StandIn.Frame();
 			PrintEffects(gm, seen);
@@ -67,8 +66,13 @@ public static class BattleJob
 		gm.PlayFinishEffect(em[0]);
 		Console.WriteLine("finish with {0} boss active: finish time {1}, blind {2}", gm.mapManager.GetActiveBossCount(), gm.timeMng.isFinish, gm.isFinishBlind);
 		PrintEffects(gm, seen);
-		for (int i = 0; i < 300 && gm.timeMng.isFinish; i++) StandIn.Frame();
-		Console.WriteLine("finish effect ended: finish time {0}, blind {1}", gm.timeMng.isFinish, gm.isFinishBlind);
+		int frames = 0;
+		for (; frames < 600 && gm.timeMng.isFinish; frames++) StandIn.Frame();
+		Console.WriteLine("finish effect ended after {0} frames (0.5 s at time scale {1}): finish time {2}, blind {3}", frames, GameBattle.TimeManager.cFinishScale, gm.timeMng.isFinish, gm.isFinishBlind);
+
+		Vector3 mapPos = gm.GetSumiMapPosition(em[0]);
+		SumiLine line = gm.CreateSumiLine(em[0].cacheTrans);
+		Console.WriteLine("sumi line for {0} at map position ({1:F1}, {2:F1}): under {3}, position ({4:F1}, {5:F1})", em[0].name, mapPos.x, mapPos.y, line.cacheTransform.parent.name, line.cacheTransform.localPosition.x, line.cacheTransform.localPosition.y);
 	}
 
 	/// <summary>Master data, the deck, and the asset bundles: blank effects, a gimmick and the mission's map.</summary>
@@ -175,6 +179,7 @@ public static class BattleJob
 		c.vsLifeGauge = new GameObject("VsLifeGauge", typeof(VsLifeGauge)).GetComponent<VsLifeGauge>();
 		c.lifeGauge = new GameObject("LifeGauge", typeof(LifeGauge)).GetComponent<LifeGauge>();
 		c.vrRoot = new GameObject("VirtualRoot", typeof(VirtualRoot)).GetComponent<VirtualRoot>();
+		c.sumiLinePrefab = StandIn.Prefab("SumiLine", typeof(SumiLine)).GetComponent<SumiLine>();
 		// NGUI's root scales the virtual screen's pixels to 2 world units of height.
 		uiRoot.localScale = Vector3.one * (2f / SystemConfig.virtualScreenHeight);
 		return go.AddComponent<GameManager>();

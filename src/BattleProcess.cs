@@ -21,7 +21,7 @@ public partial class GameManager : MonoBehaviour {
 		protected GameManager gm { get { return _instance; } }
 
 		/// <summary>フロアの始まりのエフェクト</summary>
-		public abstract SpriteEffectController CreateStartEffect ();
+		public virtual SpriteEffectController CreateStartEffect () { return gm.CreateStartEffect(); }
 
 		public virtual void Initialize ()
 		{
@@ -49,10 +49,11 @@ public partial class GameManager : MonoBehaviour {
 			gm.gimmicks.AddRange(gm.mapManager.floor.gimmicks);
 		}
 
-		/// <summary>読込が終わったら、出撃したユニットをタッチで選べるようにする</summary>
+		/// <summary>読込が終わったら、出撃したユニットをタッチで選べるようにし、フロアの始まりを再生する</summary>
 		public void LoadEnd ()
 		{
 			gm.touchMng.SetAllDeck(gm.GetAliveAllUnits());
+			gm.PlayWaveStartEffect();
 		}
 
 		/// <summary>相手の指示マーカーを受け取った</summary>
@@ -74,13 +75,11 @@ public partial class GameManager : MonoBehaviour {
 	/// <summary>通常のバトル</summary>
 	public class BattleProcessSolo : BattleProcess
 	{
-		public override SpriteEffectController CreateStartEffect () { return gm.CreateStartEffect(); }
 	}
 
 	/// <summary>協力プレイ</summary>
 	public class BattleProcessMulti : BattleProcess
 	{
-		public override SpriteEffectController CreateStartEffect () { return gm.CreateStartEffect(); }
 	}
 
 	/// <summary>バベルの塔</summary>

@@ -136,6 +136,19 @@ public partial class GameManager : MonoBehaviour {
 	public ProgressStartLoad progress { get; private set; }
 #endregion
 
+#region Unity Messages ==================================================================================
+
+	/// <summary>
+	/// 毎フレームの更新の後: バトルの時間の速さを反映し、画面を揺らし、正面向きのエフェクトを描き直す。
+	/// </summary>
+	void LateUpdate ()
+	{
+		Time.timeScale = timeMng.timeScale;
+		screenMng.UpdateShake();
+		SpriteController.LastUpdateController();
+	}
+#endregion
+
 #region Load ==================================================================================
 
 	void SetProgress (ProgressStartLoad p)

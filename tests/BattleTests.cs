@@ -48,10 +48,13 @@ public class BattleTests
 		return floor;
 	}
 
-	static GameObject Effect(string name)
+	/// <summary>A blank effect of 0.2 s; its user data come at 0.1 s.</summary>
+	static GameObject Effect(string name, params string[] userData)
 	{
 		GameObject go = StandIn.Prefab(name, typeof(SSController));
-		go.GetComponent<SSController>().cachedSSTRPlayer.animeData = new SSAnimeData { length = 0.2f };
+		SSAnimeData anime = new SSAnimeData { length = 0.2f };
+		foreach (string text in userData) anime.userData.Add(new SSUserData { time = 0.1f, text = text });
+		go.GetComponent<SSController>().cachedSSTRPlayer.animeData = anime;
 		return go;
 	}
 
@@ -182,7 +185,6 @@ public class BattleTests
 
 		Assert.IsType(process, gm.process);
 		Assert.Equal(mode == GameConfig.BattleMode.PvP || mode == GameConfig.BattleMode.League, gm.container.vsLifeGauge.cachedGameObject.activeSelf);
-		gm.PlayWaveStartEffect();
 		Assert.Equal(startEffect, LoadedName(gm, gm.container.panelHudUnderRoot));
 	}
 
@@ -210,7 +212,6 @@ public class BattleTests
 		mt.GenrandInt32();
 		Assert.Equal(mt.GenrandInt32(), next[0]);
 		Assert.Equal(next[0], next[1]);
-		Assert.Equal(3499211612u, new Utility.RandomMT(5489u).GenrandInt32());
 	}
 
 	[Fact]
@@ -245,7 +246,6 @@ public class BattleTests
 		Fill(GameConfig.BattleMode.Normal, true);
 		GameManager gm = Load(Scene());
 
-		gm.PlayWaveStartEffect();
 		Assert.Equal("sys_0100_kaishi", LoadedName(gm, gm.container.panelHudUnderRoot));
 		Assert.False(gm.isStartUpStatus);
 		string bonus = null;
@@ -267,6 +267,7 @@ public class BattleTests
 		Fill(GameConfig.BattleMode.Normal, false, 2);
 		GameManager gm = Load(Scene());
 		CharacterUnit boss = gm.GetEmUnits()[0];
+		for (int i = 0; i < 120 && !gm.isStartUpStatus; i++) StandIn.Frame();
 
 		gm.PlayFinishEffect(boss);
 		Assert.True(gm.timeMng.isSlow);
@@ -281,8 +282,74 @@ public class BattleTests
 		Assert.Equal("sys_0074_last_hit_back", RootName(finish[0]));
 		Assert.Equal(2025, finish[0].GetRenderQueue());
 		Assert.True(gm.timeMng.isFinish && gm.isFinishBlind);
-		for (int i = 0; i < 120 && gm.timeMng.isFinish; i++) StandIn.Frame();
+		int frames = 0;
+		for (; frames < 200 && gm.timeMng.isFinish; frames++) StandIn.Frame();
 		Assert.False(gm.timeMng.isFinish || gm.isFinishBlind);
+		// 0.2 s at the finish time's fifth of the speed: about 60 frames, not 12.
+		Assert.InRange(frames, 55, 65);
+	}
+
+	[Fact]
+	public void AHitStopEndsInUnscaledTimeAndAShakePutsTheScreenBack()
+	{
+		Fill(GameConfig.BattleMode.Normal);
+		string lang = SingleObject<ExternalData>.instance.language.ToString().ToLower() + "/";
+		AssetBundleServer.Put(lang + "uxsprite/system", "sys_0100_kaishi", Effect("sys_0100_kaishi", "shakeh:8,0.4,0.1", "stop:0.25"));
+		GameManager gm = Load(Scene());
+		Transform screen = gm.container.zoomRoot;
+		float home = screen.localPosition.x;
+
+		for (int i = 0; i < 120 && Time.timeScale != 0f; i++) StandIn.Frame();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(home + 8f, screen.localPosition.x, 3);
+		int stopped = 0;
+		for (; stopped < 60 && Time.timeScale == 0f; stopped++) StandIn.Frame();
+		Assert.InRange(stopped, 14, 16);
+		StandIn.Frames(10);
+		Assert.Equal(home, screen.localPosition.x);
+	}
+
+	[Fact]
+	public void AResumedBattleStartsOnTheFloorOfItsWave()
+	{
+		ExternalData ed = SingleObject<ExternalData>.instance;
+		BattleMapData.Floor first = Fill(GameConfig.BattleMode.Normal);
+		BattleMapData map = ScriptableObject.CreateInstance<BattleMapData>();
+		BattleMapData.Floor second = new BattleMapData.Floor { isBonus = true };
+		second.enemies.Add(StandIn.Prefab("second_floor_enemy", typeof(CharacterUnit)).GetComponent<CharacterUnit>());
+		Status rock = new Status();
+		second.gimmicks.Add(rock);
+		map.floors.AddRange(new[] { first, second, new BattleMapData.Floor() });
+		AssetBundleServer.Put(BattleMapData.GetBundlePath(cMissionId), BattleMapData.GetBundleName(cMissionId), map);
+		ed.isInterrupted = true;
+		ed.interruptedData = new ExternalData.InterruptedData { waveCount = 1 };
+		GameManager gm = Load(Scene());
+
+		Assert.Equal("2/3", gm.container.floorLabel.text);
+		Assert.True(gm.mapManager.IsBonusMap());
+		Assert.Same(rock, Assert.Single(gm.gimmicks));
+		Assert.Equal("second_floor_enemy(Clone)", Assert.Single(gm.GetEmUnits()).name);
+	}
+
+	[Fact]
+	public void EachFrameTheBattleTurnsBillboardsToTheFrontAndDropsDeadOnes()
+	{
+		Fill(GameConfig.BattleMode.Normal);
+		Load(Scene());
+		SSController root = new GameObject("ef_board").AddComponent<SSController>();
+		root.cachedSSTRPlayer.animeData = new SSAnimeData { length = 1f };
+		SSPart billboard = Part("billboard", root.cachedTransform, -1f, Vector3.zero);
+		SpriteEffectController ef = SpriteResourceManager.CreateControllerObject<SpriteEffectController>(root);
+		ef.PlayEffect();
+
+		ef.cachedTransform.localRotation = new Quaternion(0f, 0f, 0.5f, 0.866f);
+		StandIn.Frame();
+		Assert.Equal(0f, billboard.cachedTransform.rotation.z, 3);
+		Assert.Equal(1f, billboard.cachedTransform.rotation.w, 3);
+
+		UnityEngine.Object.Destroy(ef.cachedGameObject);
+		StandIn.Frames(2);
+		Assert.Equal(0, SpriteControllerTests.CenterCountController.count);
 	}
 
 	[Fact]

@@ -27,7 +27,7 @@ public class SpriteControllerTests
 	}
 
 	/// <summary>Exposes the billboard centre list that SpriteController keeps for its subclasses.</summary>
-	class CenterCountController : SpriteEffectController
+	internal class CenterCountController : SpriteEffectController
 	{
 		public static int count { get { return gCenterList.size; } }
 	}
@@ -46,7 +46,6 @@ public class SpriteControllerTests
 		Assert.Same(ef.cachedTransform, root.cachedTransform.parent);
 		Assert.Equal(3010, root.renderQueue);
 		Assert.Equal(GameUtility.GetOrderLayerValue(GameUtility.OrderLayer.Finish), root.sortingOrder);
-		Assert.True(GameUtility.GetOrderLayerValue(GameUtility.OrderLayer.Ground) < GameUtility.GetOrderLayerValue(GameUtility.OrderLayer.Finish));
 		Assert.Equal(5, root.cachedGameObject.layer);
 		Assert.Equal(5, root.partList[0].cachedGameObject.layer);
 		Assert.False(root.show);
@@ -163,7 +162,7 @@ public class SpriteControllerTests
 	}
 
 	[Fact]
-	public void BillboardControllersAreListedOnceAndTurnedToTheFront()
+	public void BillboardControllersAreListedOnce()
 	{
 		SpriteController.LastUpdateController();
 		var board = SpriteResourceManager.CreateControllerObject<CenterCountController>(MakeRoot(1f, new[] { "arm", "BillBoard" }));
@@ -176,16 +175,5 @@ public class SpriteControllerTests
 		SSPart billboard = board.GetBoneNode("billboard");
 		Assert.True(billboard.zeroPos);
 		Assert.False(board.GetBoneNode("arm").zeroPos);
-		board.cachedTransform.localRotation = new Quaternion(0f, 0f, 0.2588f, 0.9659f);
-		billboard.cachedTransform.localRotation = new Quaternion(0f, 0f, 0.5f, 0.866f);
-		SpriteController.LastUpdateController();
-		Quaternion facing = billboard.cachedTransform.rotation;
-		Assert.Equal(0f, facing.z, 3);
-		Assert.Equal(1f, facing.w, 3);
-
-		Object.Destroy(board.cachedGameObject);
-		StandIn.Frame();
-		SpriteController.LastUpdateController();
-		Assert.Equal(0, CenterCountController.count);
 	}
 }

@@ -66,7 +66,8 @@ public class StoryManagerTests
 		for (int i = 0; i < 300 && finished == 0; i++) StandIn.Frame();
 		StandIn.Frame();
 
-		SceneManager.instance.AddSceneCache(SceneList.SceneBattle, new GameObject("SceneBattle").AddComponent<ManagerPageBase>());
+		new GameObject("SceneBattle", typeof(GameBattle.BattlePageManager));
+		Assert.NotNull(SceneManager.instance.GetSceneCache(SceneList.SceneBattle));
 		Assert.True(StartAndWait() >= 60);
 	}
 

@@ -60,11 +60,12 @@ namespace GameBattle
 
 		/// <summary>
 		/// ミッションのマップを読み、読めたら onLoad を呼ぶ (フロアの準備は onLoad が終える)
+		/// 終えたウェーブの数のフロアから始める (中断から戻ったバトルはそのフロアから)
 		/// </summary>
 		public IEnumerator StartMap(int missionId, Action onLoad)
 		{
 			isFinishedLoadMap = false;
-			mapIndex = 0;
+			mapIndex = gm.waveMng.count;
 			yield return abrm.LoadAssetBundleCoroutine(BattleMapData.GetBundlePath(missionId), BattleMapData.GetBundleName(missionId), false, false, true,
 				asset => map = asset as BattleMapData);
 			onLoad();

@@ -8,6 +8,8 @@ namespace GameBattle
 	public class ScreenManager
 	{
 		Transform root;
+		Vector3 rootPosition;
+		bool isShake;
 
 		/// <summary>揺れの強さ、周期、終わる時刻</summary>
 		public Vector2 shakeStrength { get; private set; }
@@ -19,6 +21,7 @@ namespace GameBattle
 			shakeStrength = Vector2.zero;
 			shakeCycle = Vector2.zero;
 			shakeEndTime = 0f;
+			isShake = false;
 		}
 
 		public void SetRoot(Transform root)
@@ -31,6 +34,28 @@ namespace GameBattle
 			shakeStrength = strength;
 			shakeCycle = cycle;
 			shakeEndTime = Time.time + time;
+			if (!isShake) rootPosition = root.localPosition;
+			isShake = true;
+		}
+
+		/// <summary>
+		/// 揺れの終わる時刻までルートを揺らし、終わったら元の位置に戻す (毎フレーム)
+		/// </summary>
+		public void UpdateShake()
+		{
+			if (!isShake) return;
+			if (shakeEndTime <= Time.time) {
+				root.localPosition = rootPosition;
+				isShake = false;
+				return;
+			}
+			float t = shakeEndTime - Time.time;
+			root.localPosition = rootPosition + new Vector3(Shake(shakeStrength.x, shakeCycle.x, t), Shake(shakeStrength.y, shakeCycle.y, t), 0f);
+		}
+
+		static float Shake(float strength, float cycle, float t)
+		{
+			return 0f < cycle ? strength * Mathf.Sin(2f * Mathf.PI * t / cycle) : 0f;
 		}
 
 		/// <summary>

@@ -24,16 +24,16 @@ namespace GameBattle
 		public void SetTime_Slow(bool on) { isSlow = on; }
 		public void SetTime_Finish(bool on) { isFinish = on; }
 
-		/// <summary>time 秒だけ止める</summary>
+		/// <summary>time 秒だけ止める (止まっている間も進む時間で計る)</summary>
 		public void SetTime_Stop(float time)
 		{
-			stopEndTime = Time.time + time;
+			stopEndTime = Time.unscaledTime + time;
 		}
 
 		public float timeScale
 		{
 			get {
-				if (Time.time < stopEndTime) return 0f;
+				if (Time.unscaledTime < stopEndTime) return 0f;
 				if (isFinish) return cFinishScale;
 				return isSlow ? cSlowScale : 1f;
 			}

@@ -54,9 +54,13 @@ namespace UnityEngine
 	/// <summary>Advanced by StandIn.Frame.</summary>
 	public static class Time
 	{
-		public static float deltaTime { get { return 1f / 60f; } }
+		/// <summary>The speed of time: deltaTime and time are scaled by it, the unscaled values are not.</summary>
+		public static float timeScale { get; set; } = 1f;
+		public static float unscaledDeltaTime { get { return 1f / 60f; } }
+		public static float deltaTime { get { return unscaledDeltaTime * timeScale; } }
 		public static float time { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
+		public static float unscaledTime { get; internal set; }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
 	}
 
 	public static class Screen

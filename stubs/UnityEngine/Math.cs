@@ -12,6 +12,8 @@ namespace UnityEngine
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+		public const float PI = (float)Math.PI;
+		public static float Sin(float f) { return (float)Math.Sin(f); }
 	}
 
 	/// <summary>Deterministic: seeded with 0 at start and by StandIn.Reset.</summary>

@@ -138,7 +138,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// One frame: Start for new behaviours, Update, coroutines, LateUpdate, then the pending
-		/// destroys; then Time advances. Behaviours made during the frame wait for the next one.
+		/// destroys; then Time advances (scaled by Time.timeScale). Behaviours made during the frame wait for the next one.
 		/// </summary>
 		public static void Frame()
 		{
@@ -167,7 +167,7 @@ namespace UnityEngine
 			for (int i = 0; i < pendingDestroys.Count; i++) Object.DestroyImmediate(pendingDestroys[i]);
 			pendingDestroys.Clear();
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup = Time.time;
+			Time.unscaledTime += Time.unscaledDeltaTime;
 		}
 
 		static void Send(List<MonoBehaviour> live, string message)
@@ -209,7 +209,8 @@ namespace UnityEngine
 			Resources.registry.Clear();
 			frame = 0;
 			Time.time = 0f;
-			Time.realtimeSinceStartup = 0f;
+			Time.unscaledTime = 0f;
+			Time.timeScale = 1f;
 			Random.InitState(0);
 		}
 
