@@ -14,9 +14,6 @@ static class DebugJob
 
 	public static void Run(string[] args)
 	{
-		StandIn.Reset();
-		ApiServer.Reset();
-		AssetBundleServer.Reset();
 		FillData();
 		BuildScene();
 		StandIn.Frames(3);
@@ -76,12 +73,12 @@ static class DebugJob
 		Console.WriteLine("OK button after: {0}", mgr.okButton.activeSelf);
 		mgr.OnClickModMissionIndividualOk();
 
-		Console.WriteLine("Requests received by the API server (purchase debug mode {0}):", ApiServer.purchaseDebugMode);
+		Console.WriteLine("Requests received by the API server:");
 		foreach (ApiServer.Request r in ApiServer.requests)
 		{
 			List<string> ps = new List<string>();
 			foreach (KeyValuePair<string, object> kv in r.parameters) ps.Add(kv.Key + "=" + kv.Value);
-			Console.WriteLine("  {0}({1}) -> {2}", r.name, string.Join(", ", ps), r.answer);
+			Console.WriteLine("  {0}({1})", r.name, string.Join(", ", ps));
 		}
 	}
 
@@ -132,9 +129,7 @@ static class DebugJob
 		}
 
 		// the story atlas and the stories on the asset-bundle server
-		GameObject atlas = StandIn.Prefab("storyatlas", typeof(UIAtlas));
-		atlas.GetComponent<UIAtlas>().spriteMaterial = new Material();
-		AssetBundleServer.Put("commontextures/download/storyatlas.prefab", "storyatlas.prefab", atlas);
+		AssetBundleServer.Put("commontextures/download/storyatlas.prefab", "storyatlas.prefab", StandIn.Prefab("storyatlas", typeof(UIAtlas)));
 		foreach (MissionInfo mission in ed.missionInfos)
 		{
 			foreach (int id in new[] { mission.prologueEventId, mission.talkEventId, mission.epilogueEventId })
@@ -181,14 +176,7 @@ static class DebugJob
 		mgr.missionCheckList = MakeList<InfiniteScrollDebugMissionCheckList>(Row<InfiniteScrollDebugMissionCheckListItem>(i => i.menuPrefab = check));
 		mgr.missionCheckList.debugAPIPageManager = mgr;
 		mgr.okButton = new GameObject("OkButton");
-		mgr.okButton.transform.parent = mgr.missionCheckList.transform;
-
-		mgr.rootPageFriendAPI = Page("FriendAPI");
-		mgr.rootPagePlayerAPI = Page("PlayerAPI");
-		mgr.rootPageMissionAPI = Page("MissionAPI");
-		mgr.rootPagePvPAPI = Page("PvPAPI");
-		mgr.rootPageNinkaiAPI = Page("NinkaiAPI");
-		mgr.rootPageGashaAPI = Page("GashaAPI");
+		mgr.apiTopList.mpb = mgr.charaList.mpb = mgr.systemList.mpb = mgr;
 	}
 
 	/// <summary>A page root of the scene: off until its page opens.</summary>
@@ -217,7 +205,6 @@ static class DebugJob
 		list.table = table.GetComponent<InfiniteScrollTable>();
 		list.table.viewCount = 4;
 		list.listItemPrefab = rowPrefab;
-		list.mpb = mgr;
 		list.cellHeight = 80;
 		list.cellPadiding = 45;
 		return list;

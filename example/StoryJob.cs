@@ -23,7 +23,6 @@ public static class StoryJob
 		atlas.GetComponent<UIAtlas>().spriteMaterial = new Material { mainTexture = new Texture2D(1024, 1024) };
 		AssetBundleServer.Put("commontextures/download/storyatlas.prefab", "storyatlas.prefab", atlas);
 
-		new GameObject("SceneManager", typeof(SceneManager));
 		SingleObject<CommonManager>.instance.storyPlayerEvent = new GameObject("StoryPlayerEvent").transform;
 		StoryManager sm = SingleObject<StoryManager>.instance;
 		sm.AddStory(1);

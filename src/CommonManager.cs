@@ -10,7 +10,6 @@ public class CommonManager : MonoBehaviour
 {
 	public enum eLayer
 	{
-		Default = 0,
 		SystemText = 8,
 	}
 

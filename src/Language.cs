@@ -4,5 +4,4 @@
 public enum Language
 {
 	Japanese,
-	English,
 }

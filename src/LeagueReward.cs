@@ -7,7 +7,6 @@ using System;
 public class LeagueReward
 {
 	public uint itemId;
-	public int count;
 
 	public LeagueReward Clone()
 	{

@@ -7,7 +7,6 @@ using System;
 public class LeagueTitleData
 {
 	public uint titleId;
-	public string titleLangId = string.Empty;
 
 	public LeagueTitleData Clone()
 	{

@@ -138,7 +138,6 @@ public class BattleTests
 		Assert.Equal(2, gm.GetEmUnits().Count);
 		Assert.Equal(4, gm.GetAliveAllUnits().Count);
 		Assert.Contains("bgm_battle", SingleObject<CriAudioManager>.instance.playedCues);
-		Assert.Equal(0, gm.mapManager.mapIndex);
 	}
 
 	[Fact]

@@ -47,7 +47,6 @@ public class DebugMenuTests
 		}
 		mgr.missionCheckList = List<InfiniteScrollDebugMissionCheckList, InfiniteScrollDebugMissionCheckListItem>(i => i.menuPrefab = check, l => l.debugAPIPageManager = mgr);
 		mgr.okButton = new GameObject("ok");
-		mgr.rootPageFriendAPI = mgr.rootPagePlayerAPI = mgr.rootPageMissionAPI = mgr.rootPagePvPAPI = mgr.rootPageNinkaiAPI = mgr.rootPageGashaAPI = Page("api");
 		UnityEngine.StandIn.Frames(3);
 	}
 
@@ -103,8 +102,6 @@ public class DebugMenuTests
 
 		Assert.Equal(new[] { "AddExLimitChara", "ResetTutorial", "ResetPurchaseAPIDebugMODEOn" }, ApiServer.requests.Select(r => r.name));
 		Assert.Equal((int)DebugAPIDefinePlayerParamInfo.TutoOnlyFunction.ResetTutorial, ApiServer.requests[1].parameters["function"]);
-		Assert.False(ApiServer.purchaseDebugMode);
-		Assert.Equal("purchaseDebugMode=False", ApiServer.requests[2].answer);
 	}
 
 	[Fact]

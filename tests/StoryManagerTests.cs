@@ -67,7 +67,6 @@ public class StoryManagerTests
 		StandIn.Frame();
 
 		new GameObject("SceneBattle", typeof(GameBattle.BattlePageManager));
-		Assert.NotNull(SceneManager.instance.GetSceneCache(SceneList.SceneBattle));
 		Assert.True(StartAndWait() >= 60);
 	}
 

@@ -74,6 +74,8 @@ public class SwitchingUIBaseTests
 	[Fact]
 	public void MissingTweensAreSkipped()
 	{
+		var position = ui.tweenPosition;
+		var alpha = ui.tweenAlpha;
 		ui.tweenPosition = null;
 		ui.tweenAlpha = null;
 
@@ -81,5 +83,8 @@ public class SwitchingUIBaseTests
 		ui.SetOnFinishedAlpha( Count() );
 		ui.RestartTweenPosition();
 		ui.RestartTweenAlpha();
+		Assert.Empty( position.onFinished );
+		Assert.Empty( alpha.onFinished );
+		Assert.False( position.enabled || alpha.enabled );
 	}
 }

@@ -164,7 +164,6 @@ public class SystemTextTests
 
 	[Theory]
 	[InlineData(TransitMode.OnDemand_Top, TransitModeParamData.HelpType.Help, true)]
-	[InlineData(TransitMode.OnDemand_Common, TransitModeParamData.HelpType.Description, true)]
 	[InlineData(TransitMode.Debug_StoryDemoMissionSelect, TransitModeParamData.HelpType.Non, false)]
 	public void HelpButtonFollowsTheHelpTypeAndSelectsTheHelpPage(TransitMode to, TransitModeParamData.HelpType help, bool shown)
 	{

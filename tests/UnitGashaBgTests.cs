@@ -22,10 +22,14 @@ public class UnitGashaBgTests
 	}
 
 	[Fact]
-	public void DownloadsTheTextureAndKeepsItInTheDownloadedResourceCache()
+	public void DownloadsTheTextureOnceTheServerHoldsItAndOnlyThenKeepsItInTheCache()
 	{
-		AssetBundleServer.Put("unitgashabg/unitgashabg_5.png", "unitgashabg_5.png", texture);
+		bg.Initialize(5);
+		StandIn.Frames(10);
+		Assert.Null(bg.uiTexture.mainTexture);
 
+		AssetBundleServer.Put("unitgashabg/unitgashabg_5.png", "unitgashabg_5.png", texture);
+		bg = Object.Instantiate(bg);
 		bg.Initialize(5);
 		Assert.Null(bg.uiTexture.mainTexture);
 		StandIn.Frames(10);

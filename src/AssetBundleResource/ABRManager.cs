@@ -121,7 +121,7 @@ namespace AssetBundleResource
 			string name = "unitgashabg_" + imageId + ".png";
 			return LoadAssetBundleCoroutine("unitgashabg/" + name, name, false, false, true, asset => {
 				Texture2D texture = asset as Texture2D;
-				SingleObject<ResourceManager>.instance.SetDownLoadResourceCache(ResourceManager.TextureNamesType.UnitGashaBg, imageId, texture);
+				if (texture) SingleObject<ResourceManager>.instance.SetDownLoadResourceCache(ResourceManager.TextureNamesType.UnitGashaBg, imageId, texture);
 				callback(texture);
 			});
 		}

@@ -5,7 +5,6 @@ namespace BattleCompute{
 public interface IBuff{
 	BuffType buffType{get;}
 	string effect{get;}
-	string label{get;}
 	string statusText{get;}
 	bool isTimer{get;}
 	bool isFine{get;}

@@ -12,7 +12,6 @@ namespace GameBattle
 		public class Marker
 		{
 			public bool isSet;
-			public Vector2 position;
 		}
 
 		Marker marker;

@@ -11,8 +11,6 @@ public abstract class UITweener : MonoBehaviour
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float mTime;
 
-	public float tweenFactor { get { return Factor(); } }
-
 	float Factor()
 	{
 		float f = duration > 0f ? mTime / duration : 1f;

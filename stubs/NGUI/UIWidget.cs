@@ -10,7 +10,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Center, Bottom }
 
 	public Pivot pivot = Pivot.Center;
 	public int width = 100;

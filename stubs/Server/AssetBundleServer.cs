@@ -7,8 +7,6 @@ public static class AssetBundleServer
 {
 	public enum Result { Success, NotFound, NetworkError }
 
-	/// <summary>Frames that one download takes.</summary>
-	public static int downloadFrames = 3;
 	/// <summary>While set, every download fails as with no network.</summary>
 	public static bool networkError;
 	/// <summary>The cache list that the game saved on the device.</summary>
@@ -40,10 +38,10 @@ public static class AssetBundleServer
 		return new List<string>(cached.Keys);
 	}
 
-	/// <summary>Downloads the bundle into the device cache over downloadFrames frames.</summary>
+	/// <summary>Downloads the bundle into the device cache over three frames.</summary>
 	public static IEnumerator Download(string path, Action<Result> callback)
 	{
-		for (int i = 0; i < downloadFrames; i++) yield return null;
+		for (int i = 0; i < 3; i++) yield return null;
 		if (networkError) { callback(Result.NetworkError); yield break; }
 		if (!bundles.ContainsKey(path)) { callback(Result.NotFound); yield break; }
 		cached[path] = bundles[path];
@@ -62,6 +60,5 @@ public static class AssetBundleServer
 		cached.Clear();
 		savedCacheList = new List<string>();
 		networkError = false;
-		downloadFrames = 3;
 	}
 }

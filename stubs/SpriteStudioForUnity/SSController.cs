@@ -17,8 +17,6 @@ namespace SpriteStudioForUnity
 
 		public int renderQueue { get; private set; }
 		public int sortingOrder { get; private set; }
-		public Color color { get; private set; } = Color.white;
-		public Color addition { get; private set; }
 
 		public Transform cachedTransform { get { return transform; } }
 		public GameObject cachedGameObject { get { return gameObject; } }
@@ -79,17 +77,15 @@ namespace SpriteStudioForUnity
 			}
 		}
 
+		/// <summary>色と加算色 (描画しないスタンドインでは何も残らない)</summary>
 		public void SetColorAndAddition(Color color, Color addition)
 		{
-			this.color = color;
-			this.addition = addition;
 		}
 
-		/// <summary>再利用の初期化: 色と受け取りを戻し、先頭から再生</summary>
+		/// <summary>再利用の初期化: 受け取りを戻し、先頭から再生</summary>
 		public void RecycleInitialize()
 		{
 			OnStringEvent = null;
-			SetColorAndAddition(Color.white, Color.clear);
 			cachedSSTRPlayer.Play();
 		}
 

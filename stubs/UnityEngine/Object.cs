@@ -27,6 +27,10 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
+		public override bool Equals(object other) { return other is Object o ? this == o : other == null && !Alive(this); }
+
+		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		/// <summary>Copies a GameObject with its children and components, a component with its GameObject, or an asset member-wise.</summary>
@@ -82,8 +86,6 @@ namespace UnityEngine
 		internal bool m_asset;
 		public int layer;
 		public Transform transform { get; private set; }
-
-		public GameObject() : this("New Game Object") { }
 
 		/// <summary>All the components are added before any of them wakes.</summary>
 		public GameObject(string name, params Type[] components)
