@@ -143,6 +143,9 @@ public class BuffStatusTests
 		bind.Add(0, 3);
 		status.SetSharedId(2);
 		status.SimulateTimerResult();
+		Assert.Equal(2, status.GetSharedId());
+		bind.Reset();
+		status.SimulateTimerResult();
 		Assert.Equal(-1, status.GetSharedId());
 	}
 
@@ -207,5 +210,10 @@ public class BuffStatusTests
 		restored.TurnUpdate();
 		Assert.Equal(2, restored.GetBuff(BuffType.Bind).turn);
 		Assert.Equal(2, restored.GetBuff(BuffType.AtkUp).turn);
+
+		// later turns change neither the record nor, once restored, the record again
+		for (int i = 0; i < 6; i++) { if (i == 3) record.Reflect(status); status.TurnUpdate(); }
+		record.Reflect(status);
+		Assert.True(status.isTransform());
 	}
 }

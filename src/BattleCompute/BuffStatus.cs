@@ -279,9 +279,9 @@ public class BuffStatus : IEnumerable<IBuff>{
 	}
 
 	public void SimulateTimerResult(){
-		// Only drops the share while a timer bind still counts as active. The bind buff itself is
-		// not touched here.
-		if(0<=sharedId && isBind()){
+		// Drops the share once the timer bind has worn off. The bind buff itself is not touched
+		// here.
+		if(0<=sharedId && !isBind()){
 			// タイマーバインドが解けた場合はシェアバインドも解除
 			sharedId = -1;
 		}
@@ -1198,8 +1198,10 @@ public class BuffStatus : IEnumerable<IBuff>{
 				// 最大要素数が変更ならこっちも再確保が必要
 				this.buffs[i].Record(status.buffs[i] as BuffStatus.MileStoneAccessor);
 			}
-			// The status's transform object is stored by reference, not copied.
-			transform = status.transform;
+			// The transform's turns are copied, so later turns of the status leave the record as it is.
+			var ms = new BuffStatus.MileStoneAccessor.MileStone();
+			ms.Record(status.transform);
+			transform.Reflect(ms);
 			sharedId = status.sharedId;
 			isExCounter = status.isExCounter;
 			isLastChakraDamage = status.isLastChakraDamage;
@@ -1212,9 +1214,10 @@ public class BuffStatus : IEnumerable<IBuff>{
 			for(int i = Mathf.Min(status.buffs.Length,this.buffs.Length)-1;0<=i;i--){
 				status.buffs[i].Reflect(this.buffs[i]);
 			}
-			// Hands the same transform object back, so the status and this record share one
-			// instance after both Record and Reflect.
-			status.transform = transform;
+			// The turns are copied back, so the record can be reflected again later.
+			var ms = new BuffStatus.MileStoneAccessor.MileStone();
+			ms.Record(transform);
+			status.transform.Reflect(ms);
 			status.sharedId = sharedId;
 			status.isExCounter = isExCounter;
 			status.isLastChakraDamage = isLastChakraDamage;
