@@ -121,9 +121,6 @@ public partial class OnDemandPageManager
         /* フェーズの更新 */
         private void UpdatePhase()
         {
-            // A network error in the download opens the error, and its retry comes back to the download.
-            if (phase == Phase.Download && cache.isNetworkError) { returnPhase = Phase.Download; ChangePhase(Phase.NetworkError); }
-
             switch (phase)
             {
                 case Phase.Idle: break;
@@ -194,9 +191,9 @@ public partial class OnDemandPageManager
                 ABRManager.TrimAssetBundle(assetBundleDatas, mpb.ed.language.ToString(), mpb.ed.isFinishedTutorial, ABRParams.onDemandParams),
                 delegate (bool result)
                 {
-                    // A failed cache call also goes to Wait, so the flow still moves on to
-                    // Complete after the minimum time.
-                    if (!result) ChangePhase(Phase.Wait);
+                    // A failed download opens the network error, and its retry comes back to the
+                    // download.
+                    if (!result) { returnPhase = Phase.Download; ChangePhase(Phase.NetworkError); }
                 }
             );
         }

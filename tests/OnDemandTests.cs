@@ -92,17 +92,16 @@ public class OnDemandTests
 	}
 
 	[Fact]
-	public void AFailedCacheCallStillCompletesAfterTheMinimumTimeAndSavesWhatCame()
+	public void ABundleTheServerLacksOpensTheErrorAndNothingIsSavedOrTransited()
 	{
 		List<AssetBundleAssetData> datas = Request("a", "b");
 		datas.Add(new AssetBundleAssetData { path = "not on the server" });
 
 		Run(200);
 
-		Assert.Equal(1, transits);
-		Assert.DoesNotContain("3 / 3", page.progressLabel.text);
-		Assert.InRange(transitTime - FirstTime("0 / 3"), 0.95f, 1.05f);
-		Assert.Equal(new[] { "a", "b" }, AssetBundleServer.savedCacheList.OrderBy(p => p));
+		Assert.True(ABRBase.IsOpenedNetworkError());
+		Assert.Equal(0, transits);
+		Assert.Empty(AssetBundleServer.savedCacheList);
 	}
 
 	[Fact]

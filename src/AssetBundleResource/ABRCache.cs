@@ -18,16 +18,13 @@ namespace AssetBundleResource
 		/// <summary>キャッシュするアセットバンドルの数</summary>
 		public int assetBundleMax { get; private set; }
 
-		/// <summary>ネットワークエラーで止まった (Cache をもう一度呼ぶとやり直す)</summary>
-		public bool isNetworkError { get { return error == AssetBundleServer.Result.NetworkError; } }
-
 		public int GetAssetBundleRemains()
 		{
 			return remains;
 		}
 
 		/// <summary>
-		/// 端末にないものを数えてダウンロードを始める。全部終わると callback(true)、サーバーにないものがあると callback(false)
+		/// 端末にないものを数えてダウンロードを始める。全部終わると callback(true)、失敗すると callback(false) (Cache をもう一度呼ぶとやり直す)
 		/// </summary>
 		public void Cache(ABRTrimmedList list, Action<bool> callback)
 		{
@@ -53,15 +50,14 @@ namespace AssetBundleResource
 		/// </summary>
 		public bool Update()
 		{
-			if (callback == null || isNetworkError) return false;
+			if (callback == null) return false;
 
 			for (int i = Math.Min(downloads.Count, parallel) - 1; i >= 0; i--)
 			{
 				if (!downloads[i].MoveNext()) downloads.RemoveAt(i);
 			}
-			if (isNetworkError) return false;
 
-			if (remains == 0 || error == AssetBundleServer.Result.NotFound)
+			if (remains == 0 || error != AssetBundleServer.Result.Success)
 			{
 				Action<bool> end = callback;
 				callback = null;
