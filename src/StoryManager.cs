@@ -237,7 +237,10 @@ public class StoryManager : SingleObject<StoryManager>
             this.DestroyStory();
 
             if(this.finishCallBack != null) {
-                this.finishCallBack();
+                // Cleared before the call, so a later story started without a callback does not run it again.
+                StoryManager.FinishCallBack callBack = this.finishCallBack;
+                this.finishCallBack = null;
+                callBack();
             }
 
             ManagerPageBase sceneBattle = SceneManager.instance.GetSceneCache(SceneList.SceneBattle);

@@ -57,6 +57,11 @@ public class StoryManagerTests
 		StandIn.Frame();
 		Assert.False(playing || atlas || atlas.spriteMaterial);
 		Assert.False(sm.IsPlayingStory());
+
+		// a later story started without a callback does not run the earlier one again
+		sm.StartStory(3);
+		for (int i = 0; i < 300; i++) StandIn.Frame();
+		Assert.Equal(1, finished);
 	}
 
 	[Fact]
