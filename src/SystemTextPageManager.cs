@@ -165,7 +165,7 @@ public class SystemTextPageManager : ManagerPageBase {
                 this.TransitPage(TransitMode.SystemText_Footer);
                 break;
             case TransitMode.SystemText_Header:
-                this.TransitPage(TransitMode.SystemText_Header);
+                this.TransitPage(TransitMode.SystemText_Top);
                 break;
         }
     }

@@ -136,7 +136,7 @@ public class SystemTextTests
 	[InlineData(TransitMode.SystemText_Top, TransitMode.SystemText_Top, TransitMode.SystemText_Header)]
 	[InlineData(TransitMode.SystemText_None, TransitMode.SystemText_Footer, TransitMode.SystemText_None)]
 	[InlineData(TransitMode.SystemText_Footer, TransitMode.SystemText_Footer, TransitMode.SystemText_None)]
-	[InlineData(TransitMode.SystemText_Header, TransitMode.SystemText_Header, TransitMode.SystemText_Header)]
+	[InlineData(TransitMode.SystemText_Header, TransitMode.SystemText_Top, TransitMode.SystemText_Header)]
 	[InlineData(TransitMode.Transit_NONE, TransitMode.Transit_NONE, TransitMode.Transit_NONE)]
 	public void FooterOpensAndClosesByTheCurrentMode(TransitMode from, TransitMode opened, TransitMode closed)
 	{
