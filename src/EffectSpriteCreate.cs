@@ -269,7 +269,7 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 		// finishes; dropping it earlier would break loads still in progress.
 		if ((refCounter[(int)loadType] -= 1) <= 0) //読み込みが同時進行している可能性があるため、読み込みが複数起動がないとキャッシュから削除できない
 		{
-			AssetBundleResource.ABRManager.DeleteMemoryCache(SingleObject<ResourceManager>.instance.GetLanguageUXSpriteAssetPath(subFolder));
+			AssetBundleResource.ABRManager.DeleteMemoryCache(isLanguage ? SingleObject<ResourceManager>.instance.GetLanguageUXSpriteAssetPath(subFolder) : SingleObject<ResourceManager>.instance.GetCommonUXSpriteAssetPath(subFolder));
 		}
 
 		if (cachedAssetEffects.ContainsKey(spriteName))

@@ -731,8 +731,8 @@ public partial class GameManager : MonoBehaviour {
         string name;
         switch (level) {
             // Any level not listed falls back to the Normal effect names.
-            case GameUtility.ItemLevelType.Normal: default: name = isChakra ? "sys_0115_recovery_chakra" : "sys_0111_recovery_chara"; break;
-            case GameUtility.ItemLevelType.Rare: name = isChakra ? "sys_0014_recovery_chakra" : "sys_0010_recovery_chara"; break;
+            case GameUtility.ItemLevelType.Normal: default: name = isChakra ? "sys_0014_recovery_chakra" : "sys_0010_recovery_chara"; break;
+            case GameUtility.ItemLevelType.Rare: name = isChakra ? "sys_0115_recovery_chakra" : "sys_0111_recovery_chara"; break;
             case GameUtility.ItemLevelType.SRare: name = isChakra ? "sys_0116_recovery_chakra": "sys_0112_recovery_chara"; break;
         }
         var ef = CreateEffect(name, container.panelCenterRoot, renderQueue_centerPanel, Vector3.zero, true);
