@@ -39,7 +39,7 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 	List<SSController> resourceEffectList = new List<SSController>();
 
 
-	Dictionary<int,int> refCounter = new Dictionary<int, int> { { 1,0},{ 2,0},}; //エフェクトの読込リストからの削除判定用
+	Dictionary<int,int> refCounter = new Dictionary<int, int> { { (int)LoadType.UX,0},{ (int)LoadType.ExItem,0},}; //エフェクトの読込リストからの削除判定用
 
 	BetterList<SSController> systemPool = new BetterList<SSController>();
 	BetterList<SSController> uxPool = new BetterList<SSController>();
@@ -98,10 +98,10 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 		//常駐型のエフェクト生成
 		SpriteEffectController effect = SpriteResourceManager.CreateControllerObject<SpriteEffectController>();
 		// A pooled UX effect is reused directly, skipping the asset bundle load below.
-		SSController prefab = GetPoolEffect(effectName, LoadType.UX);
-		if (prefab)
+		SSController pooled = GetPoolEffect(effectName, LoadType.UX);
+		if (pooled)
 		{
-			effect.InitRoot(prefab);
+			effect.InitRoot(pooled);
 			effect.SyncLoadEnd(null, LoadType.UX);
 			return effect;
 		}
@@ -226,10 +226,10 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 	/// <returns>なかったらnullを返す</returns>
 	SSController GetSystemController(string spriteName)
 	{
-		SSController pool = GetPoolEffect(spriteName, LoadType.System);
-		if (pool)
+		SSController pooled = GetPoolEffect(spriteName, LoadType.System);
+		if (pooled)
 		{
-			return pool;
+			return pooled;
 		}
 		
 		foreach (SSController ss in resourceEffectList)
@@ -246,8 +246,7 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 	{
 		bool wait = true;
 		SSController resource = null;
-		// The counter is keyed by (int)loadType and starts with only keys 1 and 2, that is UX and
-		// ExItem.
+		// The counter is keyed by (int)loadType and starts with only the UX and ExItem keys.
 		refCounter[(int)loadType]++;
 
 		var rout =
@@ -263,7 +262,7 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 			yield return null;
 		}
 
-		if (resource) ((UnityEngine.Object)resource).name = spriteName; //オブジェクト名が日本語の場合にクローンで日本語が取れないため、上書きする
+		if (resource) resource.name = spriteName; //オブジェクト名が日本語の場合にクローンで日本語が取れないため、上書きする
 
 		// The bundle memory cache is dropped only when the last concurrent load of this type
 		// finishes; dropping it earlier would break loads still in progress.
@@ -290,11 +289,11 @@ public class EffectSpriteCreate : SingleObject<EffectSpriteCreate>
 	SSController CloneController(SSController sample)
 	{
 		if (!sample) return null;
-		SSController prefab = UnityEngine.Object.Instantiate(sample) as SSController;
+		SSController clone = UnityEngine.Object.Instantiate(sample);
 		// Instantiate appends a suffix to the name, so it is restored to keep the name lookups
 		// matching.
-		prefab.name = sample.name;
-		return prefab;
+		clone.name = sample.name;
+		return clone;
 	}
 
 	/// <summary>登録エフェクトかを判定する</summary>

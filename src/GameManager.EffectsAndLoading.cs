@@ -204,7 +204,7 @@ public partial class GameManager : MonoBehaviour {
 		// Bonus effect is created here only for non-first floors; on the first floor the start
 		// effect always plays first and the bonus effect, if any, is chained in its destroy
 		// callback.
-		floorEffect = (!isFirst && (isBonus != false)) ? CreateBonusEffect() : process.CreateStartEffect();
+		floorEffect = (!isFirst && isBonus) ? CreateBonusEffect() : process.CreateStartEffect();
 		
 		// StartUpStatus is only hooked on the first floor, after the last effect of the chain is
 		// destroyed; later floors play their effect without it.
@@ -383,9 +383,7 @@ public partial class GameManager : MonoBehaviour {
 		
 		// モード取得
 		battleMode = ed.battleMode; // ExternalData
-		GameConfig.BattleMode mode = battleMode;
-		
-		switch (mode) 
+		switch (battleMode) 
 		{
 		// PvP mode is handled by BattleProcessPvE here; Normal and any unlisted mode fall back to
 		// the solo process.
@@ -412,7 +410,7 @@ public partial class GameManager : MonoBehaviour {
 		container.vsLifeGauge.cachedGameObject.SetActive(false);
 		container.vsLifeGauge.SetCreateMemoryEmitEffect(this.CreateMemInEffect, this.CreateMemOutEffect);
 		
-		screenRate = (float)Screen.width / (float)Screen.height;
+		screenRate = (float)Screen.width / Screen.height;
 		
 		// デフォルトのレア度初期化。
 		for (int i = 98; 0 <= i; --i) {
@@ -505,7 +503,7 @@ public partial class GameManager : MonoBehaviour {
 		renderQueue_unitPanel = container.unitPanel.startingRenderQueue + 50;
 		
 		// 逆行列
-		invScreen = new Vector2(1f / (float)SystemConfig.virtualScreenWidth, 1f / (float)SystemConfig.virtualScreenHeight);
+		invScreen = new Vector2(1f / SystemConfig.virtualScreenWidth, 1f / SystemConfig.virtualScreenHeight);
 		
 		// 地面エフェクトをカメラの一番奥に。
 		if (container.mapEffectBackRoot) {
@@ -592,11 +590,11 @@ public partial class GameManager : MonoBehaviour {
 				break;
 			case GameConfig.BattleMode.Multi:	// マルチプレイ / ネットワークプレイヤー「同士」の協力。
 			case GameConfig.BattleMode.League:	// 版権対決 / 
-				rMT = new Utility.RandomMT(SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance.randomSeed);
+				rMT = new Utility.RandomMT(SingleObject<MultiplayManager>.instance.randomSeed);
 				// Waits until the multiplayer manager reports start-sync ready before loading
 				// continues.
 				while (!connecter.isSync) {
-					if (SingleObject<ExitGames.Client.MultiplayCode.MultiplayManager>.instance.IsBattleStartSyncReady) {
+					if (SingleObject<MultiplayManager>.instance.IsBattleStartSyncReady) {
 						connecter.isSync = true;
 					}
 					yield return null;

@@ -22,7 +22,7 @@ public partial class GameManager : MonoBehaviour {
         // Half of the gap between the virtual screen height and the map field height, used to
         // centre the field vertically. For example, a screen height of 1136 and a field height of
         // 960 give an offset of 88.
-        var flac = (SystemConfig.virtualScreenHeight - container.mapFieldHeight) * 0.5f;
+        var fieldOffsetY = (SystemConfig.virtualScreenHeight - container.mapFieldHeight) * 0.5f;
         foreach (var map in status.maps) {
             var ef = esc.CreateGimmickEffect(map);
             // A map whose effect cannot be created is skipped entirely. It adds no effect to the
@@ -34,7 +34,7 @@ public partial class GameManager : MonoBehaviour {
             // flips Y for the screen. For example, a position of (100, 50) in a 400x300 area
             // becomes (-100, -100) before the flip.
             var mapPosition = (map.position - mapArea.size * 0.5f).FlipY();
-            mapPosition.y += flac;
+            mapPosition.y += fieldOffsetY;
             var mapPosition_v3 = (Vector3)mapPosition;
             // offsetTypeで前後関係を切り替える
             switch (map.offsetType) {
@@ -118,7 +118,7 @@ public partial class GameManager : MonoBehaviour {
                     collision.scale = (GVector2)scale;
                     // The collision's up direction is the node's rotated up vector, flipped to
                     // match the flipped point.
-                    collision.up = (GVector2)(n.rotation * ((Vector3)Vector2.up)).FlipY();
+                    collision.up = (GVector2)(n.rotation * Vector3.up).FlipY();
                     collisions.Add(collision);
                 }
                 // The collision node is hidden once its children have been turned into collisions,
@@ -224,7 +224,7 @@ public partial class GameManager : MonoBehaviour {
     /// </summary>
     private CutInLabel CreateCutInLabel()
     {
-        var obj = Instantiate(container.cutinLabelPrefab) as CutInLabel;
+        var obj = Instantiate(container.cutinLabelPrefab);
         obj.transform.SetTransIdentity(container.panelHudRoot);
         obj.enabled = true;
         return obj;
@@ -241,7 +241,7 @@ public partial class GameManager : MonoBehaviour {
     private HpBar CreateHpBar(HpBar prefab, Transform parent) {
         // The prefab parameter is reused to hold the new instance. The prefab asset itself is not
         // modified.
-        prefab = Instantiate(prefab) as HpBar;
+        prefab = Instantiate(prefab);
         prefab.cachedTransform.SetTransIdentity(parent);
         // Init runs while the object is still active. The object is deactivated only after its
         // layer is set, so the caller decides when it appears.
@@ -254,7 +254,7 @@ public partial class GameManager : MonoBehaviour {
     /// BuffIconの生成
     /// </summary>
     private BattleBuffIcon CreateBuffIcon(BattleBuffIcon prefab, Transform parent, Vector3 offset) {
-        prefab = Instantiate(prefab) as BattleBuffIcon;
+        prefab = Instantiate(prefab);
         prefab.cachedTransform.SetTransIdentity(parent);
         // The offset is added after the transform reset, so it is relative to the parent's origin.
         prefab.cachedTransform.localPosition += offset;
@@ -326,7 +326,7 @@ public partial class GameManager : MonoBehaviour {
     /// PolyLineの生成
     /// </summary>
     private PolyLine CreatePolyLine() {
-        var polyLine = Instantiate(container.polyLinePrefab) as PolyLine;
+        var polyLine = Instantiate(container.polyLinePrefab);
         polyLine.cacheTransform.SetTransIdentity(container.panel.cachedTransform);
         polyLine.renderQueue = renderQueue_centerPanel;
         // The arrow starts with zero points and sizes until it is positioned.
@@ -337,7 +337,7 @@ public partial class GameManager : MonoBehaviour {
     /// ConnectLineの生成
     /// </summary>
     private ConnectLine CreateConnectLine(Vector2 start, Transform parent, float widthScale, int renderQueue) {
-        var connect = Instantiate(container.connectLinePrefab) as ConnectLine;
+        var connect = Instantiate(container.connectLinePrefab);
         connect.cacheTransform.SetTransIdentity(parent);
         // Both line widths scale together, so the taper ratio stays the same.
         connect.startWidth *= widthScale;
@@ -462,7 +462,7 @@ public partial class GameManager : MonoBehaviour {
     private SpriteEffectController CreateBossEffect() {
         // The boss entrance sound plays at creation, using the same SE volume source as the other
         // effects.
-        audioMng.SE_UI_play(AudioManager.SE_Type.SE_BOSS_AWAKE_AUDIO, SingleObject<ExternalData>.instance.getSEVolume, false);
+        audioMng.SE_UI_play(AudioManager.SE_Type.SE_BOSS_AWAKE_AUDIO, ed.getSEVolume, false);
         return CreateUXEffect("sys_0105_boss_toujyou", container.panelHudUnderRoot, renderQueue_hudUnderPanel, centerTopScreenOffset, false);
     }
     /// <summary>
@@ -560,7 +560,7 @@ public partial class GameManager : MonoBehaviour {
     /// </summary>
     private SpriteEffectController CreateTransEndEffect()
     {
-        return CreateEffect("sys_0041_down", container.panelCenterRoot, renderQueue_centerPanel, Vector3.back * 1.0f, true);
+        return CreateEffect("sys_0041_down", container.panelCenterRoot, renderQueue_centerPanel, Vector3.back, true);
     }
     /// <summary>
     /// みじん隠れ時の黒画像エフェクトの生成
@@ -573,23 +573,20 @@ public partial class GameManager : MonoBehaviour {
     /// ユニットの影エフェクトの生成
     /// </summary>
     private SpriteEffectController CreateShadowEffect(Transform parent) {
-        SpriteEffectController obj = CreateEffect("sys_0008_shadow", parent, renderQueue_bgPanel + 2, Vector3.back, true);
-        return obj;
+        return CreateEffect("sys_0008_shadow", parent, renderQueue_bgPanel + 2, Vector3.back, true);
     }
 
     /// <summary>
     /// ユニットの影エフェクトの生成(ロビー)
     /// </summary>
     private SpriteEffectController CreateShadowEffect_LHost() {
-        SpriteEffectController obj = CreateEffect("sys_0025_ally_marker", container.panelCenterRoot, renderQueue_bgPanel + 2, Vector3.back, true);
-        return obj;
+        return CreateEffect("sys_0025_ally_marker", container.panelCenterRoot, renderQueue_bgPanel + 2, Vector3.back, true);
     }
     /// <summary>
     /// ユニットの影エフェクトの生成(ロビー)
     /// </summary>
     private SpriteEffectController CreateShadowEffect_LGuest() {
-        SpriteEffectController obj = CreateEffect("sys_0026_enemy_marker", container.panelCenterRoot, renderQueue_bgPanel + 2, Vector3.back, true);
-        return obj;
+        return CreateEffect("sys_0026_enemy_marker", container.panelCenterRoot, renderQueue_bgPanel + 2, Vector3.back, true);
     }
     /// <summary>
     /// アイコン無しカットインの生成
@@ -673,16 +670,14 @@ public partial class GameManager : MonoBehaviour {
     /// </summary>
     private SpriteEffectController CreateChainCutInEffect(bool countFirst) {
         string name = countFirst ? "chain_cutin_2" : "chain_cutin_3";
-        var ef = CreateEffect(name, container.panelHudUnderRoot, renderQueue_hudUnderPanel, Vector3.zero, true);
-        return ef;
+        return CreateEffect(name, container.panelHudUnderRoot, renderQueue_hudUnderPanel, Vector3.zero, true);
     }
     /// <summary>
     /// 友情コンボカットインの生成
     /// </summary>
     private SpriteEffectController CreateConnectCutInEffect()
     {
-        var ef = CreateEffect("kyoumei_cutin", container.panelHudUnderRoot, renderQueue_unitPanel, Vector3.zero, true);
-        return ef;
+        return CreateEffect("kyoumei_cutin", container.panelHudUnderRoot, renderQueue_unitPanel, Vector3.zero, true);
     }
     /// <summary>
     /// 回復ゲージエフェクトの生成（ワンダーフォーゲル用）
@@ -750,8 +745,7 @@ public partial class GameManager : MonoBehaviour {
         if (unit.isBossParts) {
             return null;
         }
-        var obj = CreateEffect("sys_0018_mob_append", trans, renderQueue_centerPanel, Vector3.forward * -10, true);
-        return obj;
+        return CreateEffect("sys_0018_mob_append", trans, renderQueue_centerPanel, Vector3.forward * -10, true);
     }
     /// <summary>
     /// 戦闘開始時の瞬間移動エフェクトの生成

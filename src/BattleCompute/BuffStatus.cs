@@ -271,11 +271,11 @@ public class BuffStatus : IEnumerable<IBuff>{
 		return gBarrierRanks[Mathf.Clamp(index,1,gBarrierRanks.size)-1];
 	}
 
-	private static float gGetRate(int index,float __default__,BetterList<float> ranks){
+	private static float gGetRate(int index,float defaultRate,BetterList<float> ranks){
 		// Ranks are 1-based: index 0 or below returns the default, and indexes above the table
 		// size use the last rank. Example: size 3, index 5 reads ranks[2]. An empty table with a
 		// positive index reads ranks[-1].
-		return 0<index? ranks[Mathf.Min(index,ranks.size)-1]:__default__;
+		return 0<index? ranks[Mathf.Min(index,ranks.size)-1]:defaultRate;
 	}
 
 	public void SimulateTimerResult(){
