@@ -53,8 +53,7 @@ public class AssistantCharacter
 	}
 
 	public AssistantCharacter Clone(){
-		AssistantCharacter obj = ( AssistantCharacter )this.MemberwiseClone();
-		return obj;
+		return ( AssistantCharacter )this.MemberwiseClone();
 	}
 }
 

@@ -16,8 +16,7 @@ public class GimmickData{
 	/// MemberwiseClone is enough here because every field is a value type or a string.
 	/// </summary>
 	public GimmickData Clone(){
-		GimmickData obj = ( GimmickData )this.MemberwiseClone();
-		return obj;
+		return ( GimmickData )this.MemberwiseClone();
 	}
 }
 

@@ -43,7 +43,7 @@ public class InfiniteScrollDebugAPITopListItem : InfiniteScrollItemBase
 		m_transform = transform;
 		// Every row makes its own copy of the menu prefab and places it at the row's origin with
 		// unit scale.
-		GameObject obj = (GameObject)Instantiate(menuPrefab);
+		GameObject obj = Instantiate(menuPrefab);
 		Transform objTransform = obj.transform;
 		objTransform.parent = m_transform;
 		objTransform.localScale = Vector3.one;

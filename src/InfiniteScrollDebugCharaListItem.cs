@@ -42,7 +42,7 @@ public class InfiniteScrollDebugCharaListItem : InfiniteScrollItemBase
 
 		m_transform = transform;
 		// The menu prefab is instantiated under this row at local zero with unit scale.
-		GameObject obj = (GameObject)Instantiate(menuPrefab);
+		GameObject obj = Instantiate(menuPrefab);
 		Transform objTransform = obj.transform;
 		objTransform.parent = m_transform;
 		objTransform.localScale = Vector3.one;

@@ -40,7 +40,7 @@ public class InfiniteScrollDebugMissionCheckListItem : InfiniteScrollItemBase
 
 		// The visual row is created here rather than in the prefab, so menuPrefab must be assigned
 		// before Awake runs and must carry a DebugCheckListItem.
-		GameObject obj = Instantiate(menuPrefab) as GameObject;
+		GameObject obj = Instantiate(menuPrefab);
 		Transform objTransform = obj.transform;
 		objTransform.parent = m_transform;
 		objTransform.localScale = Vector3.one;

@@ -136,7 +136,7 @@ public class InfiniteScrollDebugMissionList : InfiniteScrollBase
 		}
 
 		// Every row counts as 125 units (45 + 80); for example 6 missions make a height of 750.
-		table.totalHeight = (int)(45 + 80) * missionNum;
+		table.totalHeight = (45 + 80) * missionNum;
 	}
 
 	private void SetItem(InfiniteScrollDebugMissionListItem.Menu _menu, int _listNo)

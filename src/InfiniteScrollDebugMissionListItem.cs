@@ -38,7 +38,7 @@ public class InfiniteScrollDebugMissionListItem : InfiniteScrollItemBase
 		base.Awake();
 		m_transform = transform;
 
-		GameObject obj = Instantiate(menuPrefab) as GameObject;
+		GameObject obj = Instantiate(menuPrefab);
 		Transform objTransform = obj.transform;
 		objTransform.parent = m_transform;
 		objTransform.localScale = Vector3.one;

@@ -130,7 +130,7 @@ public class InfiniteScrollDebugStageList : InfiniteScrollBase
 		}
 
 		// Table height is 125 units per stage; for example 12 stages give 1500.
-		table.totalHeight = (int)(45 + 80) * stageNum;
+		table.totalHeight = (45 + 80) * stageNum;
 	}
 
 	private void SetItem(InfiniteScrollDebugStageListItem.Menu _menu, int _listNo)

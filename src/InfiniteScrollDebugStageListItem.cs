@@ -36,7 +36,7 @@ public class InfiniteScrollDebugStageListItem : InfiniteScrollItemBase
 		base.Awake();
 		m_transform = transform;
 
-		GameObject obj = Instantiate(menuPrefab) as GameObject;
+		GameObject obj = Instantiate(menuPrefab);
 		Transform objTransform = obj.transform;
 		objTransform.parent = m_transform;
 		objTransform.localScale = Vector3.one;

@@ -167,7 +167,7 @@ public class InfiniteScrollDebugStoryList : InfiniteScrollBase
 		}
 
 		// 125 units per scene; three scenes give 375.
-		table.totalHeight = (int)(45 + 80) * storyNum;
+		table.totalHeight = (45 + 80) * storyNum;
 	}
 
 	private void SetItem(InfiniteScrollDebugStoryListItem.Menu _menu, int _listNo)

@@ -41,7 +41,7 @@ public class InfiniteScrollDebugStoryListItem : InfiniteScrollItemBase
 		base.Awake();
 		m_transform = transform;
 
-		GameObject obj = Instantiate(menuPrefab) as GameObject;
+		GameObject obj = Instantiate(menuPrefab);
 		Transform objTransform = obj.transform;
 		objTransform.parent = m_transform;
 		objTransform.localScale = Vector3.one;

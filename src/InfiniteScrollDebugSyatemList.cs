@@ -124,7 +124,7 @@ public class InfiniteScrollDebugSyatemList : InfiniteScrollBase
 		}
 
 		// 125 units per entry of the debug system data list.
-		table.totalHeight = (int)(45 + 80) * mpb.ed.playerParamInfo.getdebugSystemDataList.Count;
+		table.totalHeight = (45 + 80) * mpb.ed.playerParamInfo.getdebugSystemDataList.Count;
 	}
 
 	private void SetItem(InfiniteScrollDebugSystemListItem.Menu _menu, int _listNo)

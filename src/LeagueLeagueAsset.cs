@@ -130,8 +130,6 @@ public class LeagueLeagueAsset : MonoBehaviour
 		// numeric.
 		id_str = id_str.Remove(prefixEndIndex);
 
-		var id = uint.Parse( id_str );
-
-		return id;
+		return uint.Parse( id_str );
 	}
 }

@@ -28,7 +28,6 @@ public class LeagueLeagueData
 	public LeagueLeagueData Clone()
 	{
 		// A shallow copy is enough here because all fields are values or strings.
-		var clone = ( LeagueLeagueData )this.MemberwiseClone();
-		return clone;
+		return ( LeagueLeagueData )this.MemberwiseClone();
 	}
 }

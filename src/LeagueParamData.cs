@@ -101,7 +101,7 @@ public class LeagueParamData
 			if( length == 0 ) return 0;
 			// The remaining turns are the last entry's turn minus the current turn, and the result
 			// can be negative.
-			return turn = warningList[length-1].turn - turn;
+			return warningList[length-1].turn - turn;
 		}
 
 		public int GetWarningTurn()

@@ -143,9 +143,7 @@ public class LeagueRankingAsset : MonoBehaviour
 		
 		id_str = id_str.Remove(prefixEndIndex);
 
-		var id = uint.Parse( id_str );
-
-		return id;
+		return uint.Parse( id_str );
 	}
 
 	public void SetData( List<LeagueRankingData> list )

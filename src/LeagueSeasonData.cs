@@ -43,7 +43,6 @@ public class LeagueSeasonData
 	public LeagueSeasonData Clone()
 	{
 		// A shallow copy is enough here because every field is a value, an enum or a string.
-		var clone = ( LeagueSeasonData )this.MemberwiseClone();
-		return clone;
+		return ( LeagueSeasonData )this.MemberwiseClone();
 	}
 }

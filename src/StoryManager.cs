@@ -158,13 +158,13 @@ public class StoryManager : SingleObject<StoryManager>
 
                 if (cm.storyPlayerEvent != null)
                 {
-                    Transform trans2 = playStory.transform;
-                    trans2.parent = cm.storyPlayerEvent;
-                    trans2.localScale = Vector3.one;
-                    trans2.localPosition = Vector3.zero;
+                    Transform storyTransform = playStory.transform;
+                    storyTransform.parent = cm.storyPlayerEvent;
+                    storyTransform.localScale = Vector3.one;
+                    storyTransform.localPosition = Vector3.zero;
                     // Takes the parent's layer so the cameras that draw the parent also draw the
                     // story.
-                    trans2.gameObject.layer = trans2.parent.gameObject.layer;
+                    storyTransform.gameObject.layer = storyTransform.parent.gameObject.layer;
                 }
                 playStory.SetStoryAtlas(this.atlas);
                 playStory.Play(this.StoryEnd);

@@ -84,6 +84,6 @@ public class StoryTextureDataList : MonoBehaviour
 	*/
 	public static string GetAssetName()
 	{
-		return "StoryTextureDataList";;
+		return "StoryTextureDataList";
 	}
 }

@@ -76,7 +76,6 @@ public class SubMissionPresetAsset : ScriptableObject
 	public void SetSaveList(List<SubMissionPresetData> argSaveList)
 	{
 		data = new List<SubMissionPresetData>();
-		int leng = argSaveList.Count;
 		foreach (SubMissionPresetData preset in argSaveList)
 		{
 			data.Add(preset.Clone());

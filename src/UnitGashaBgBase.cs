@@ -15,7 +15,7 @@ public class UnitGashaBgBase : MonoBehaviour {
 	/*
 	 * 一度でも背景をInitializeメソッド実行ずみか？
 	 */
-	private bool isIsInitialize ;
+	private bool isInitialized ;
 
 	/*
 	 * リソース画像リソースID 
@@ -62,7 +62,7 @@ public class UnitGashaBgBase : MonoBehaviour {
 		// imageId is stored even on a cache hit, but Start only reads it on the download path;
 		// Initialize may be called more than once, and only the latest id is kept.
 		this.imageId = _imageId ;
-		isIsInitialize = true ;
+		isInitialized = true ;
 
 	}
 	
@@ -72,7 +72,7 @@ public class UnitGashaBgBase : MonoBehaviour {
 	IEnumerator Start () {
 		// Start waits frame by frame until Initialize has run, so the cache check and imageId are
 		// set before it branches; if Initialize is never called, this loop never ends.
-		while( !isIsInitialize ) {
+		while( !isInitialized ) {
 			yield return null ;
 		}
 		if ( isUseMemCache ) {
@@ -80,9 +80,9 @@ public class UnitGashaBgBase : MonoBehaviour {
 		} else {
 			// The callback sets the same texture, material and 750×492 size as the cache path, so
 			// both paths show the image the same way.
-			yield return StartCoroutine( ed.abrm.LoadUnitGashaBgTextureCoroutine( imageId, (textrue) => {
-				uiTexture.mainTexture = textrue ;
-				uiTexture.material = ResourceManager.CreateMaterial( textrue ) ;
+			yield return StartCoroutine( ed.abrm.LoadUnitGashaBgTextureCoroutine( imageId, (texture) => {
+				uiTexture.mainTexture = texture ;
+				uiTexture.material = ResourceManager.CreateMaterial( texture ) ;
 				uiTexture.width = 750 ;	 
 				uiTexture.height = 492 ;
 			} ) ) ;
